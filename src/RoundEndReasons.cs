@@ -1,0 +1,4 @@
+/// <summary>
+/// Why a round ended; GameManager.EndRound picks the end reason text and effects by it.
+/// </summary>
+public enum RoundEndReasons { Wrecked, TimeOver }
