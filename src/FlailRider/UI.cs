@@ -46,6 +46,7 @@ namespace FlailRider {
 		public float transitionDuration = 0.5f;
 
 		private GameManager game;
+		private float feedbackTimeLeft;
 
 		void Awake() {
 			game = GameManager.Instance;
@@ -55,6 +56,11 @@ namespace FlailRider {
 			UpdateTime(game.time);
 			if (frLogoFlailCanRotate) {
 				frLogoFlail.Rotate(0, 0, logoFlailDegreesPerSecond * Time.deltaTime, Space.Self);
+			}
+			// A newer feedback restarts the second, so an older one does not hide it early.
+			if (feedbackTimeLeft > 0 && !game.Paused) {
+				feedbackTimeLeft -= Time.deltaTime;
+				textFeedback.enabled = feedbackTimeLeft > 0;
 			}
 		}
 
@@ -87,10 +93,15 @@ namespace FlailRider {
 			}
 		}
 
+		public void FlashScreenCollectable(float duration) {
+			StartCoroutine(Flash(duration));
+		}
+
 		/// <summary>
-		/// Waits for the given game time, counting only while the game is unpaused.
+		/// Counts the flash's time only while the game is unpaused.
 		/// </summary>
-		private IEnumerator WaitUnpaused(float duration) {
+		private IEnumerator Flash(float duration) {
+			imgFlash.enabled = true;
 			float elapsedTime = 0;
 			while (elapsedTime < duration) {
 				if (!game.Paused) {
@@ -98,22 +109,14 @@ namespace FlailRider {
 				}
 				yield return null;
 			}
-		}
-
-		public void FlashScreenCollectable(float duration) {
-			StartCoroutine(Show(imgFlash, duration));
+			imgFlash.enabled = false;
 		}
 
 		public void TimeFeedback(string key, Vector3 scale) {
 			textFeedback.text = LanguageManager.Instance.GetTextValue(key);
 			textFeedback.transform.localScale = scale;
-			StartCoroutine(Show(textFeedback, 1f));
-		}
-
-		private IEnumerator Show(Graphic graphic, float duration) {
-			graphic.enabled = true;
-			yield return StartCoroutine(WaitUnpaused(duration));
-			graphic.enabled = false;
+			textFeedback.enabled = true;
+			feedbackTimeLeft = 1f;
 		}
 
 		public void AnimateTimeText() {
