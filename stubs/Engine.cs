@@ -103,9 +103,15 @@ namespace UnityEngine
 			keysUp.Clear();
 		}
 
-		// A new scene: every object destroyed (== null), coroutines dropped, time reset.
+		// A new scene: OnDisable and OnDestroy sent, every object destroyed (== null), coroutines dropped, time reset.
 		public static void Clear()
 		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour m && m.awake && Live(m))
+					Send(m, "OnDisable");
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour m && m.awake)
+					Send(m, "OnDestroy");
 			foreach (GameObject o in objects)
 				o.destroyed = true;
 			foreach (Component c in components)
