@@ -35,7 +35,6 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public float drag { get; set; }
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 	}
 
 	public class Renderer : Component
@@ -78,10 +77,7 @@ namespace UnityEngine
 		public Texture2D texture { get; } = new Texture2D(1, 1);
 	}
 
-	public class Font : Object
-	{
-		public Font() { }
-		public Font(string name) { this.name = name; }
+	public class Font : Object { }
 	}
 
 	public class AudioClip : Object { }

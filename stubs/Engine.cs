@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Backspace, Return, Escape, Space }
+	public enum KeyCode { None, Escape }
 
 	public static class Time
 	{

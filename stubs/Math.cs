@@ -10,19 +10,6 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero => new Vector2(0f, 0f);
-		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 up => new Vector2(0f, 1f);
-
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => a * d;
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator ==(Vector2 a, Vector2 b) => ((Vector3)(a - b)).magnitude < 1e-5f;
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
@@ -40,8 +27,6 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
 		// t is clamped to 0..1.
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
@@ -65,29 +50,16 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color white => new Color(1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 	}
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-
-		public static float Abs(float f) => Math.Abs(f);
 		public static float Min(float a, float b) => Math.Min(a, b);
-		public static int Min(int a, int b) => Math.Min(a, b);
-		public static float Max(float a, float b) => Math.Max(a, b);
-		public static int Max(int a, int b) => Math.Max(a, b);
-		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		// Halves round to even, as System.Math.Round.
 		public static float Round(float f) => (float)Math.Round(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 

@@ -23,7 +23,6 @@ namespace UnityEngine
 			set => localPosition = parentT == null ? value : value - parentT.position;
 		}
 
-		public int childCount => children.Count;
 
 		// Keeps localPosition (Unity keeps the world position).
 		public void SetParent(Transform p)
