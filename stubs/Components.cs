@@ -78,7 +78,6 @@ namespace UnityEngine
 	}
 
 	public class Font : Object { }
-	}
 
 	public class AudioClip : Object { }
 
