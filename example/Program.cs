@@ -61,6 +61,13 @@ public static class Program
 				return false;
 			case "hit _": acted = Contact(scene.flail.gameObject, Intact(arg)); break;
 			case "crash _": acted = Contact(scene.vehicle, Intact(arg)); break;
+			case "laser _":
+				LaserBeam beam = scene.flail.GetComponentInChildren<LaserBeam>();
+				if (beam == null) { Say("the laser beam is not on"); acted = false; break; }
+				BoxCollider target = Intact(arg);
+				acted = target != null;
+				if (acted) beam.SendMessage("OnTriggerEnter", target);
+				break;
 			case "pickup _":
 				Collectable pickup = UnityEngine.Object.FindObjectsOfType<ObjectPool>()
 					.Where(p => p.type.ToString() == arg)

@@ -125,6 +125,10 @@ public class JobTests : GameTest
 		Assert.True(f.laserMode);
 		Assert.True(laser.activeSelf);
 		Assert.True(audio.isPlaying);
+		int score = g.score;
+		Do("laser Building_Tree");
+		Assert.False(Find("Building_Tree").boxColl.enabled);
+		Assert.True(g.score > score);
 		Do("wait 5");
 		Assert.Same(g.groundTexture, g.groundRenderer.material.mainTexture);
 		Assert.Equal(car.normalDrag, car.rb.drag);
