@@ -322,8 +322,8 @@ public class GameManager : MonoBehaviour
 
     private void GameTime()
 	{
-		// Time freezes after a wreck so the round-end screens show the time left.
-		if (!wrecked)
+		// Time freezes once the round is over, so the round-end screens show the time left.
+		if (!roundOver)
 		{
 			time -= Time.deltaTime;
             timeRounded = Mathf.Round(this.time);
@@ -742,7 +742,7 @@ public class GameManager : MonoBehaviour
         vehicle.dustParticles.Clear();
         ScreenShake.Instance.WreckShake(0.6f, 0.3f);
         vehicle.TimeOver();
-        // Clamps a negative remainder, for example -0.02 after the last frame, to 0 for display.
+        // Clamps the remainder left when the rounded time reached 0, half a second at most, to 0 for display.
         time = 0f;
     }
 
@@ -833,7 +833,7 @@ public class GameManager : MonoBehaviour
 
 
     /// <summary>
-    /// Disables the pause button on any hit; a wreck ends the round once, guarded by the wrecked
+    /// Disables the pause button on any hit; a wreck ends the round once, guarded by the roundOver
     /// flag.
     /// </summary>
     public void RemoveHealth(int healthAmount)
@@ -841,7 +841,7 @@ public class GameManager : MonoBehaviour
         ui.pauseBtnImage.raycastTarget = false;
         ui.pauseBtnImage.enabled = false;
 		health -= healthAmount;
-		if(!wrecked && health <=0)
+		if(!roundOver && health <=0)
 		{
             StartCoroutine(EndRound(RoundEndReasons.Wrecked));
 		}

@@ -27,6 +27,10 @@ public class JobTests : GameTest
 		Assert.True(ui.roundEndPanel.activeSelf);
 		Assert.Equal(1, FlailRider.Player.Instance.totalRunsPlayed);
 		Assert.Equal(1, FlailRider.Player.Instance.topScores[0]);
+		g.RemoveHealth(1);
+		Do("wait 3");
+		Assert.False(g.wrecked);
+		Assert.Equal(1, FlailRider.Player.Instance.totalRunsPlayed);
 	}
 
 	[Fact]

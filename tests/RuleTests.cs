@@ -12,8 +12,8 @@ public class RuleTests : GameTest
 	public void ItemCountsDestroyedBuildingsBetweenDrops()
 	{
 		Item item = new Item(ItemTypes.Cash) { destroyedBuildingsRequired = 2 };
-		Assert.False(item.CanDrop(2));
-		Assert.True(item.CanDrop(3));
+		Assert.False(item.CanDrop(1));
+		Assert.True(item.CanDrop(2));
 		item.BuildingDestroyed();
 		Assert.False(item.canDrop);
 		item.BuildingDestroyed();

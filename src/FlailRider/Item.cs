@@ -72,12 +72,12 @@ namespace FlailRider
         }
 
         /// <summary>
-        /// Strictly greater than: with the default requirement of 1, two destroyed buildings are
-        /// needed.
+        /// At least the required number: with the default requirement of 1, one destroyed building
+        /// is enough.
         /// </summary>
         public bool CanDrop(int buildingsDestroyed)
         {
-            return buildingsDestroyed > destroyedBuildingsRequired;
+            return buildingsDestroyed >= destroyedBuildingsRequired;
         }
 
         /// <summary>
