@@ -28,13 +28,9 @@ public class LanguageToggle : MonoBehaviour {
 	/// </summary>
 	public void OnValueChanged(bool newValue)
 	{
-		const bool on = true;
-
-		switch (newValue)
+		if (newValue)
 		{
-			case on:
-				Player.Instance.ChangeLanguage(languageCode);
-				break;
+			Player.Instance.ChangeLanguage(languageCode);
 		}
 	}
 }
