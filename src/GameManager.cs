@@ -754,7 +754,6 @@ public class GameManager : MonoBehaviour
         {
             exPars[i].transform.GetComponent<ParticleSystem>().Clear();
         }
-        exPars = new GameObject[0];
     }
 
     #endregion

@@ -54,8 +54,6 @@ public class ObjectPool : MonoBehaviour
         Collectable nextObj = null;
         // Find scans in child order and returns the first free object, or null when all are in
         // use.
-        int index = lastUsedIndex;
-					
         // go through all items until we find one available
         nextObj = pooledObjects.Find(cpo => cpo.pooled == true);
 					
