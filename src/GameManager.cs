@@ -393,7 +393,7 @@ public class GameManager : MonoBehaviour
 			}
 
 			// Rounds to one decimal: 7.46 * 10 = 74.6, rounded 75, divided by 10 gives 7.5.
-			speedTimeRounded = Mathf.Round(speedTime * timeRunningOutPoint) / timeRunningOutPoint; //1 decimal point percentage
+			speedTimeRounded = Mathf.Round(speedTime * 10f) / 10f; //1 decimal point percentage
 			speedTime -= Time.deltaTime;
             ui.HandleSpeedBar();
         }
