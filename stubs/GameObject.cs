@@ -61,9 +61,7 @@ namespace UnityEngine
 				return;
 			if (!value)
 			{
-				var was = new List<Component>();
-				if (activeInHierarchy)
-					Gather(transform, was);
+				Component[] was = activeInHierarchy ? transform.GetComponentsInChildren<Component>() : new Component[0];
 				active = false;
 				foreach (Component c in was)
 				{
@@ -79,24 +77,13 @@ namespace UnityEngine
 			active = true;
 			if (!activeInHierarchy)
 				return;
-			var now = new List<Component>();
-			Gather(transform, now);
-			foreach (Component c in now)
+			foreach (Component c in transform.GetComponentsInChildren<Component>())
 			{
 				if (!c.awake)
 					Engine.Wake(c);
 				else if (c is MonoBehaviour m && m.enabled)
 					Engine.Send(m, "OnEnable");
 			}
-		}
-
-		static void Gather(Transform t, List<Component> list)
-		{
-			if (!t.gameObject.active)
-				return;
-			list.AddRange(t.gameObject.components);
-			foreach (Transform child in t.children)
-				Gather(child, list);
 		}
 
 		// Calls the method (0 or 1 parameter) on every MonoBehaviour of this object that has it.
